@@ -1,0 +1,869 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Drawing;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media.Animation;
+using System.Windows.Threading;
+using Microsoft.Office.Interop.PowerPoint;
+using Sytazo.Mcu;
+using Sytazo.Windows;
+using Sytazo.Windows.InkCanvas.Controls;
+using Sytazo.WinformsHelper;
+using PPTService.Collection;
+using PPTService.Resources.Controls;
+using Rect = System.Windows.Rect;
+using VerticalAlignment = System.Windows.VerticalAlignment;
+
+namespace PPTService
+{
+    public partial class MainWindow : Window
+    {
+        /// <summary>
+        /// The update timer polls button state, visibility and z-order every 300 ms while a show
+        /// runs.
+        /// </summary>
+        private const int TimerSpan = 300;
+        /// <summary>
+        /// Thumbnails are released 6 s after a show ends unless a new show starts first.
+        /// </summary>
+        private const int ReleaseTimerSpan = 6000;
+
+        private Gesture _gesture;
+        private bool _isAnalyzing;
+        private int _currentPageIndex;
+        private string _prePptFilePath;
+
+        public static readonly DependencyProperty SlideItemsProperty = DependencyProperty.Register(
+            "SlideItems", typeof (ObservableCollection<SlideItem>), typeof (MainWindow), new PropertyMetadata(default(ObservableCollection<SlideItem>)));
+
+        public ObservableCollection<SlideItem> SlideItems
+        {
+            get { return (ObservableCollection<SlideItem>) this.GetValue(SlideItemsProperty); }
+            set { this.SetValue(SlideItemsProperty, value); }
+        }
+
+        private bool IsTransparent
+        {
+            // Opacity is set only to 0 or 1 in this class. Anything under 0.1 counts as hidden.
+            get { return Opacity < 0.1; }
+        }
+
+        /// <summary>
+        /// 鑴卞急鐘舵€?
+        /// </summary>
+        public bool IsExiting { get; set; }
+
+        /// <summary>
+        /// 鍒锋柊鎸夐挳鐘舵€佺殑璁℃椂鍣?
+        /// </summary>
+        public DispatcherTimer UpdateTimer { get; set; }
+
+        private readonly DispatcherTimer _releaseTimer;
+
+        public bool IsNeedUpdateTimer { get; set; } = true;
+
+        public bool IsLeftSlideManagerViewShowed { get; set; }
+
+        public bool IsRightSlideManagerViewShowed { get; set; }
+
+        public MainWindow()
+        {
+            InitializeComponent();
+
+            DataContext = this;
+
+            UpdateTimer = new DispatcherTimer
+            {
+                Interval = TimeSpan.FromMilliseconds(TimerSpan)
+            };
+            UpdateTimer.Tick += UpdateTimerTick;
+
+            _releaseTimer = new DispatcherTimer
+            {
+                Interval = TimeSpan.FromMilliseconds(ReleaseTimerSpan)
+            };
+            _releaseTimer.Tick += ReleaseTimerTick;
+
+            Loaded += MainWindow_Loaded;
+
+            PreviewKeyDown += MainWindow_KeyDown;
+
+            // 杩樺師绐楀彛鍘熸潵鐨勫ぇ灏忥紝鑰槸鎱㈡參绔嬪嵆鎴愮煩褰㈢殑鍒濆鍖栵紝骞舵斁鍦ㄥ乏涓婅
+            SizeChanged += MainWindow_SizeChanged;
+            LocationChanged += MainWindow_LocationChanged;
+
+            // Touch panning past the end of a list would otherwise move the whole window as
+            // boundary feedback. Handling the event keeps the overlay still.
+            ManipulationBoundaryFeedback += (s, e) => e.Handled = true;
+            LeftSlideListBox.ManipulationBoundaryFeedback += (s, e) => e.Handled = true;
+            RightSlideListBox.ManipulationBoundaryFeedback += (s, e) => e.Handled = true;
+        }
+
+        private void MainWindow_Loaded(object sender, RoutedEventArgs e)
+        {
+            //澶ф, 灏忔潯, 宸ュ叿鏍忎粠鍙充笂
+            if (PptVersionManager.IsOffice2016OrLater)
+            {
+                LeftBottomButtonGrid.Children.Add(ViewHelper.LeftBottomArea);
+                RightBottomButtonGrid.Children.Add(ViewHelper.RightBottomArea);
+                LeftSlideManagerViewGrid.RenderTransformOrigin = new System.Windows.Point(0.5, 1);
+                RightSlideManagerViewGrid.RenderTransformOrigin = new System.Windows.Point(0.5, 1);
+                LeftSlideManagerViewGrid.VerticalAlignment = VerticalAlignment.Bottom;
+                RightSlideManagerViewGrid.VerticalAlignment = VerticalAlignment.Bottom;
+            }
+            else
+            {
+                LeftCenterButtonGrid.Children.Add(ViewHelper.LeftArea);
+                RightCenterButtonGrid.Children.Add(ViewHelper.RightArea);
+                LeftSlideManagerViewGrid.RenderTransformOrigin = new System.Windows.Point(0, 0.5);
+                RightSlideManagerViewGrid.RenderTransformOrigin = new System.Windows.Point(1, 0.5);
+                LeftSlideManagerViewGrid.VerticalAlignment = VerticalAlignment.Center;
+                RightSlideManagerViewGrid.VerticalAlignment = VerticalAlignment.Center;
+            }
+            BottomCenterButtonGrid.Children.Add(ViewHelper.BottomArea);
+
+            // The overlay covers the primary screen.
+            Width = SystemParameters.PrimaryScreenWidth;
+            Height = SystemParameters.PrimaryScreenHeight;
+
+            SubscribeSelectionChangedEvent();
+
+            _gesture = new Gesture();
+            _gesture.ChangeGestureScope();
+
+            WindowsApi.SetPopupParameter();
+
+            PptOperator.Instance.ShowBegin += _pptOperatorShowBegin;
+            PptOperator.Instance.ShowEnd += _pptOperatorShowEnd;
+            PptOperator.Instance.NextSlide += PptOperatorNextSlide;
+        }
+
+        private void MainWindow_LocationChanged(object sender, EventArgs e)
+        {
+            ResetPreWindowRect();
+        }
+
+        private void MainWindow_SizeChanged(object sender, SizeChangedEventArgs e)
+        {
+            //璬冉璇庍傸娴?
+            AdjustFontSizeAndStyle();
+        }
+
+        public void _pptOperatorShowBegin(object sender, EventArgs e)
+        {
+            SyntacticSugar.TryCatchAction(
+                () =>
+                {
+                    WindowStateHelper.UpdateWindowRect(this);
+                    Task.Factory.StartNew(
+                        () =>
+                        {
+                            // Pen locking runs on a pool thread so the UI thread is not held up by
+                            // the device call.
+                            McuService.ForbiddenAndroidPen();
+                        });
+
+                    SyntacticSugar.CurrentDispatcherInvoke(
+                        () =>
+                        {
+                            // A show that starts again within ReleaseTimerSpan keeps its
+                            // thumbnails, because the pending release is cancelled here.
+                            _releaseTimer?.Stop();
+                            Show();
+                            Activate();
+                            //绐楀彛鎵€鍦ㄥ睆骞曞彉鍖栬皟鐢ㄦ鏌ュ~鍏?
+                            AdjustFontSizeAndStyle();
+                            ViewHelper.BottomArea?.InitializeBottomArea();
+                            _currentPageIndex = PptOperator.Instance.CurrentShowPosition;
+                            SetPageIndex(_currentPageIndex);
+                            SetLeftRightOpacity();
+                            IsExiting = false;
+                            // Opacity is set last, after the counter and side areas are ready.
+                            Opacity = 1;
+                        });
+
+                    // Queued so it runs after the Invoke block above has shown the window.
+                    SyntacticSugar.CurrentDispatcherBeginInvoke(AnalyzePpt);
+                });
+        }
+
+        private void _pptOperatorShowEnd(object sender, EventArgs e)
+        {
+            ShowEnd();
+        }
+
+        private void PptOperatorNextSlide(object sender, EventArgs e)
+        {
+            SyntacticSugar.CurrentDispatcherBeginInvoke(
+                () =>
+                {
+                    // While transparent, slide changes are ignored here. UpdateWindowOpacity
+                    // catches up with UpdatePageIndex when the window becomes visible again.
+                    if (IsTransparent)
+                    {
+                        return; //绐楀彛閫忔槑鐨勬椂鍊欎娇鍥惧儚涓嶈窡闅忕炕椤?
+                    }
+                    UpdatePageIndex();
+                });
+        }
+
+        //楂樺眰闈㈡澘鐍栧眰鐐瑰嚮浜嬩欢
+        private void HighMaskButton_Click(object sender, RoutedEventArgs e)
+        {
+            SyntacticSugar.TryCatchAction(
+                () =>
+                {
+                    HighMaskButton.Visibility = Visibility.Hidden;
+                    // Both hide calls must run before the flags below are cleared. PlayHidden…
+                    // returns early when its flag is already false.
+                    PlayHiddenLeftSlideManagerViewStoryboard();
+                    PlayHiddenRightSlideManagerViewStoryboard();
+                    IsLeftSlideManagerViewShowed = false;
+                    IsRightSlideManagerViewShowed = false;
+                    WindowsApi.SetForegroundWindow(PptOperator.Instance.SlideShowWindowIntPtr);
+                    //鐐瑰嚮PPT绐楀彛鐨勯珮灞傚府鍔╂寜閽?闅愯棌缂╃暐鍥炬潯
+                    FridayReporter.ReportEventImmediately(EventID.CenterRegionHiddenThumbnailListBox);
+                });
+        }
+
+        //浣庡眰闈㈡澘鐍栧眰鐐瑰嚮浜嬩欢
+        private void LowMaskButton_Click(object sender, MouseButtonEventArgs e)
+        {
+            ViewHelper.InnerBoardWindow.HiddenWindow();
+            FridayReporter.ReportEventImmediately(EventID.CenterRegionHiddenInnerBoard);
+        }
+
+        private void ShowLeftSlideManagerView_OnCompleted(object sender, EventArgs e)
+        {
+            IsLeftSlideManagerViewShowed = true;
+            HighMaskButton.Visibility = Visibility.Visible;
+            (Resources["ShowLeftCenterButtonGridStoryBoard"] as Storyboard)?.Begin();
+            // Queued at background priority so the strip is in place before the current slide is
+            // selected and scrolled into view.
+            SyntacticSugar.CurrentDispatcherBeginInvoke(DispatcherPriority.Background, UpdatePageIndex);
+            // Focus goes back to the slide show so keyboard input still reaches it.
+            WindowsApi.SetForegroundWindow(PptOperator.Instance.SlideShowWindowIntPtr);
+            PptAnalyzer.CurrentShowPosition = _currentPageIndex;
+            // Thumbnails are analyzed at the highest rate only while a strip is open, starting
+            // from the current slide. The hide handlers stop it.
+            PptAnalyzer.StartAnalyzeAllAsync(AnalyzeRate.Highest);
+        }
+
+        private void ShowRightSlideManagerView_OnCompleted(object sender, EventArgs e)
+        {
+            IsRightSlideManagerViewShowed = true;
+            HighMaskButton.Visibility = Visibility.Visible;
+            (Resources["ShowRightCenterButtonGridStoryBoard"] as Storyboard)?.Begin();
+            SyntacticSugar.CurrentDispatcherBeginInvoke(DispatcherPriority.Background, UpdatePageIndex);
+            WindowsApi.SetForegroundWindow(PptOperator.Instance.SlideShowWindowIntPtr);
+            PptAnalyzer.CurrentShowPosition = _currentPageIndex;
+            PptAnalyzer.StartAnalyzeAllAsync(AnalyzeRate.Highest);
+        }
+
+        private void HiddenLeftSlideManagerView_OnCompleted(object sender, EventArgs e)
+        {
+            IsLeftSlideManagerViewShowed = false;
+            HighMaskButton.Visibility = Visibility.Hidden;
+            PlayHiddenLeftCenterButtonGridStoryboard();
+            WindowsApi.SetForegroundWindow(PptOperator.Instance.SlideShowWindowIntPtr);
+            PptAnalyzer.StopAnalyzeAllAsyn();
+        }
+
+        private void HiddenRightSlideManagerView_OnCompleted(object sender, EventArgs e)
+        {
+            IsRightSlideManagerViewShowed = false;
+            HighMaskButton.Visibility = Visibility.Hidden;
+            PlayHiddenRightCenterButtonGridStoryboard();
+            WindowsApi.SetForegroundWindow(PptOperator.Instance.SlideShowWindowIntPtr);
+            PptAnalyzer.StopAnalyzeAllAsyn();
+        }
+
+        public void PlayHiddenLeftSlideManagerViewStoryboard()
+        {
+            // Returns early when the strip is not open, so the hide animation and its completion
+            // handler do not run again.
+            if (!IsLeftSlideManagerViewShowed) return;
+            PlayStoryboard(PptVersionManager.IsOffice2016OrLater
+                ? "HiddenLeftBottomSlideManagerViewStoryboard"
+                : "HiddenLeftSlideManagerViewStoryboard");
+        }
+
+        public void PlayHiddenRightSlideManagerViewStoryboard()
+        {
+            if (!IsRightSlideManagerViewShowed) return;
+            PlayStoryboard(PptVersionManager.IsOffice2016OrLater
+                ? "HiddenRightBottomSlideManagerViewStoryboard"
+                : "HiddenRightSlideManagerViewStoryboard");
+        }
+
+        public void PlayHiddenLeftCenterButtonGridStoryboard()
+        {
+            (Resources["HiddenLeftCenterButtonGridStoryBoard"] as Storyboard)?.Begin();
+        }
+
+        public void PlayHiddenRightCenterButtonGridStoryboard()
+        {
+            (Resources["HiddenRightCenterButtonGridStoryBoard"] as Storyboard)?.Begin();
+        }
+
+
+        //StoryBoardName涓烘牴鎹珷navigation閲嶆柊璁惧畾鍚嶇О鐨勫姩鐢?鍘熷悕绉?+涓変釜渚嬪瓙1920(.ToString鏄剧ず灏忕偣, 鍏堟竻闄や簡).x 1366<=.x<=1920 x<1366
+        public void PlayStoryboard(string storyBoardName)
+        {
+            if (Width > 3800)
+                (Resources[storyBoardName + "3800"] as Storyboard)?.Begin();
+            if (Width > 1440 && Width <= 3800)
+                (Resources[storyBoardName + "1440"] as Storyboard)?.Begin();
+            if (Width > 0 && Width <= 1440)
+                (Resources[storyBoardName + "0"] as Storyboard)?.Begin();
+        }
+
+        public void UpdatePageIndex()
+        {
+            // While thumbnails are being built, SlideItems may be incomplete, so the strips are
+            // not moved.
+            if (_isAnalyzing) return;
+            SyntacticSugar.TryCatchAction(
+                () =>
+                {
+                    _currentPageIndex = PptOperator.Instance.CurrentShowPosition;
+                    // Positions past SlidesCount leave the counter and strips as they were. Zero
+                    // or negative positions are shown as slide 1.
+                    if (_currentPageIndex > PptOperator.Instance.SlidesCount)
+                        return;
+                    if (_currentPageIndex <= 0)
+                        _currentPageIndex = 1;
+                    SetPageIndex(_currentPageIndex);
+                    UpdateSlideListBoxIndex(_currentPageIndex);
+                });
+        }
+
+        private void UpdateButtonState()
+        {
+            PptOperator.Instance.UpdatePointerColor();
+            //鍩哄噯楠岃瘉绐楀彛
+            ViewHelper.BottomArea.IsInnerBoardWindowShowing = ViewHelper.InnerBoardWindow.IsShowing;
+            // While the inner board is showing, the tool buttons keep their state instead of
+            // following the pointer type.
+            if (ViewHelper.InnerBoardWindow.IsShowing)
+            {
+                return;
+            }
+            //meetingboard鍜宑urrentIsMeetingboard涓嶄竴鑷?
+            ViewHelper.BottomArea.UpdateButtonState(PptOperator.Instance.PointerType);
+        }
+
+        private void UpdateWindowOpacity()
+        {
+            // 灏忣PT缁樺埗涔嬪悗浼氱粰瀹冦€傘劯
+            if (_isAnalyzing) return;
+            //灏忣PT妯″紡闅愯棌
+            //鑾峰彇PPT鐨勬樉绀虹姸锟?
+            bool pptWindowShowing = WindowStateHelper.GetPptShowingState(this);
+            //闈為€忓害鍒ゆ柇閬垮厤resize寮曡捣鐨勬姈锟?
+            if (IsTransparent && pptWindowShowing)
+            {
+                // The page counter may be stale after a transparent spell, because NextSlide
+                // events are dropped then. Refresh it before making the window opaque.
+                UpdatePageIndex();
+            }
+            Opacity = pptWindowShowing ? 1 : 0;
+        }
+
+
+        private void UpdateSlideListBoxIndex(int index)
+        {
+            // Selection events are detached while the index is set from code, so syncing the
+            // strips to the show does not call GotoSlide and report a thumbnail tap. Re-attach
+            // only after both boxes are updated.
+            CancelSubscribeSelectionChangedEvent();
+            // List position is page minus one. Page 1 selects item 0.
+            int listBoxIndex = index - 1;
+            if (LeftSlideListBox.SelectedIndex != listBoxIndex)
+            {
+                LeftSlideListBox.SelectedIndex = listBoxIndex;
+                LeftSlideListBox.ScrollIntoView(LeftSlideListBox.SelectedItem);
+                PptAnalyzer.CurrentShowPosition = index;
+            }
+            if (RightSlideListBox.SelectedIndex != listBoxIndex)
+            {
+                RightSlideListBox.SelectedIndex = listBoxIndex;
+                RightSlideListBox.ScrollIntoView(RightSlideListBox.SelectedItem);
+            }
+            SubscribeSelectionChangedEvent();
+        }
+
+        private void UpdateGestureAndMouseLineTrackState()
+        {
+            // Mouse line tracking stops while the overlay is hidden, while either strip is open,
+            // or when the bottom area asks for it.
+            if (IsTransparent || ViewHelper.MainWindow.IsLeftSlideManagerViewShowed ||
+                ViewHelper.MainWindow.IsRightSlideManagerViewShowed ||
+                ViewHelper.BottomArea.IsNeedStopMouseLineTrack)
+            {
+                MouseHelper.Instance.Stop();
+                return;
+            }
+            MouseHelper.Instance.Start();
+        }
+
+        /// <summary>
+        /// 鐢ㄥ叧闂榖roadcast銆佹潈闄愬紓甯哥殑鐣岄潰鏉ユ浛浠ｇ獥鍙ｆ仮锟?
+        /// </summary>
+        public void HiddenWindow()
+        {
+            //缂╁皬绐楀彛骞剁Щ鍔ㄥ埌鎴睆灏哄锟?
+            Width = 1;
+            Height = 1;
+            // Right and Bottom in WindowRect are absolute edges, not sizes.
+            WindowStateHelper.PreWindowRect.Bottom = 1;
+            //绮惧崕鐗堥殣钘忛渶绾跨▼锟?
+            //鏌愪簺鏂瑰紡闇€瑕侀殣钘忚繛锟?00ms鏉ラ槻姝X鍏夊垷
+            DispatcherTask.Start(100, Hide);
+        }
+
+        private void AnalyzePpt()
+        {
+            // Re-entry guard. The flag is cleared only in DoAfterAnalyzePpt, which also starts the
+            // update timer.
+            if (_isAnalyzing)
+                return;
+
+            _isAnalyzing = true;
+
+            SyntacticSugar.TryCatchAction(
+                () =>
+                {
+                    //瑙ｅ喅鍦……PS妯″紡涓嬪湪FileIO妯″紡鍔犺浇PPT浼氬嚭鐜板紓甯镐腑鏂殑闂
+                    string path = PptOperator.Instance.PptFilePath;
+                    List<string> files;
+                    bool isFinished = PptAnalyzer.FindAlreadyAnalyzedFiles(path, out files);
+                    // Thumbnails are reused only when the same file was analyzed before and items
+                    // still exist. After the release timer sets SlideItems to null, they are
+                    // rebuilt. Named shows skip thumbnails entirely.
+                    if ((SlideItems != null && path == _prePptFilePath && isFinished) ||
+                        PptOperator.Instance.ShowRangeType == PpSlideShowRangeType.ppShowNamedSlideShow)
+                    {
+                        //绐楀彛鐐瑰嚮鍒嗘瀽 && 璇ユ枃浠跺凡缁忓垎鏋愬畬 || 鑷畾涔夌殑锟?ppt骞荤伅鐗囩被锟?
+                        DoAfterAnalyzePpt();
+                        return;
+                    }
+
+                    if (isFinished)
+                    {
+                        SetListBoxItem(files);
+                        DoAfterAnalyzePpt();
+                    }
+                    else
+                    {
+                        #region 闇€鍒嗘瀽鐨凱PT锟?
+
+                        LoadingScreen<LoadingView>.Current.Show(
+                            new Rect
+                            {
+                                X = Left,
+                                Y = Top,
+                                Width = Width,
+                                Height = Height
+                            }, true);
+
+                        LoadingScreen<LoadingView>.Current.UsingLoadingThread(
+                            loadingView =>
+                            {
+                                loadingView.Start();
+                                // Cancelling the loading view restarts the service and ends this
+                                // process.
+                                loadingView.CancelAction = () =>
+                                {
+                                    Restart.PPTService();
+                                    System.Environment.Exit(0);
+                                };
+                            });
+
+                        LoadingScreen<LoadingView>.Current.UsingLoadingThread(
+                            loadingView =>
+                            {
+                                loadingView.Progress = 100;
+                            });
+
+                        InitListBoxItem();
+
+                        LoadingScreen<LoadingView>.Current.UsingLoadingThread(
+                            loadingView =>
+                            {
+                                loadingView.PushFrame();
+                                LoadingScreen<LoadingView>.Current.Hide();
+                                // Hiding the loading screen and finishing setup are queued from
+                                // the loading thread, after it pushes its last frame.
+                                SyntacticSugar.CurrentDispatcherBeginInvoke(DoAfterAnalyzePpt);
+                            });
+
+                        #endregion
+                    }
+
+                    // Reached after both the cached and the fresh-analysis paths, so the next show
+                    // of the same file can reuse the items.
+                    _prePptFilePath = path;
+                });
+        }
+
+        /// <summary>
+        /// 鑴卞急PPT鎺у埗鑲㈡満from鍋滀笅锟?
+        /// </summary>
+        private void ShowEnd()
+        {
+            SyntacticSugar.TryCatchAction(
+                () =>
+                {
+                    SyntacticSugar.CurrentDispatcherBeginInvoke(
+                        () =>
+                        {
+                            //撅紒鍙栨秷鎵€鏈塸pt鐩稿叧鍔ㄤ綔 濡傛灉鏄熉PT鍒欎笉鍋氫换鎰忓姩浣滐紒
+                            if (!ConfigHelper.Instance.IsNeedStart() && IsTransparent) return;
+
+                            // Opacity 0 first makes IsTransparent true. This stops the timer's
+                            // window and mouse handling and makes later NextSlide events no-ops.
+                            Opacity = 0;
+                            UpdateTimer.Stop();
+                            MouseHelper.Instance.Stop();
+                            ViewHelper.BottomArea.UpdateButtonState(PpSlideShowPointerType.ppSlideShowPointerNone);
+                            ViewHelper.InnerBoardWindow.HiddenAndClearInkCanvas();
+                            PlayHiddenLeftSlideManagerViewStoryboard();
+                            PlayHiddenRightSlideManagerViewStoryboard();
+                            // Stop then Start restarts the full ReleaseTimerSpan countdown even if
+                            // a release was already pending.
+                            _releaseTimer.Stop();
+                            _releaseTimer.Start();
+                            IsExiting = false;
+                            Task.Factory.StartNew(() =>
+                            {
+                                McuService.OpenAndroidPen();
+                            });
+                           FridayReporter.ReportEventImmediately(EventID.PptShowEnd);
+                        });
+                });
+        }
+
+        /// <summary>
+        /// 閲嶇疆绐楀彛瀛樺偍鐨勭晫闈㈠昂锟?
+        /// </summary>
+        private void ResetPreWindowRect()
+        {
+            WindowStateHelper.PreWindowRect = new WindowRect()
+            {
+                Left = (int)Left,
+                Top = (int)Top,
+                //璇ャ揃indowRect涓殑right銆乥ottom璇箟瀹為檯涓婁负绐楀彛鐨剋idth銆乭eight
+                Right = (int)(Left + Width),
+                Bottom = (int)(Top + Height)
+            };
+        }
+
+        /// <summary>
+        ///Left,Center,Right鐨勫]鑸嶄綅缃瓧浣撳ぇ锟 缂╃暐鍥炬潯忚壊
+        ///娉細Left鍜孯ight鐨勫湶鑸嶄綅缃窡cetner鐨勪笉涓€鏍?鐩墠鑷畾涔夊親鑸嶄綅缃斁鍒癈enter甯冨眬锟?2016涓杩?
+        ///鍗撴偿鏃垮鎺掔増灏忛┊椹瘎璁猴細绯荤粺涓嶆敮鎸佸睏闅剧梾锟?
+        /// </summary>
+        private void AdjustFontSizeAndStyle()
+        {
+            // These defaults apply only when Width is 0 or less. Otherwise one of the bands below
+            // overrides them.
+            double fontSize = 13;
+            string sileItemStyle = @"Style.ListBox1440";
+
+            if (Width > 3800)
+            {
+                // Decks of 100 slides or more get a smaller font because the counter text is
+                // longer, e.g. "100/120". At 1920 wide with 150 slides this gives 11 and
+                // Style.ListBox1440.
+                fontSize = PptOperator.Instance.SlidesCount >= 100 ? 20 : 30;
+                sileItemStyle = @"Style.ListBox3800";
+            }
+            if (Width > 1440 && Width <= 3800)
+            {
+                fontSize = PptOperator.Instance.SlidesCount >= 100 ? 11 : 13;
+                sileItemStyle = @"Style.ListBox1440";
+            }
+            if (Width > 0 && Width <= 1440)
+            {
+                fontSize = PptOperator.Instance.SlidesCount >= 100 ? 7 : 9;
+                sileItemStyle = @"Style.ListBox0";
+            }
+
+            ViewHelper.LeftArea.LeftSlideIndexTextBlock.FontSize = fontSize;
+            ViewHelper.RightArea.RightSlideIndexTextBlock.FontSize = fontSize;
+            ViewHelper.LeftBottomArea.LeftSlideIndexTextBlock.FontSize = fontSize;
+            ViewHelper.RightBottomArea.RightSlideIndexTextBlock.FontSize = fontSize;
+            LeftSlideListBox.Style = Resources[sileItemStyle] as Style;
+            RightSlideListBox.Style = Resources[sileItemStyle] as Style;
+        }
+
+        private void DoAfterAnalyzePpt()
+        {
+            SyntacticSugar.TryCatchAction(
+                () =>
+                {
+                    UpdateTimer.Start();
+                    _isAnalyzing = false;
+
+                    MouseHelper.Instance.Start();
+
+                    PlayHiddenLeftCenterButtonGridStoryboard();
+                    PlayHiddenRightCenterButtonGridStoryboard();
+
+                    FridayReporter.ReportEventImmediately(EventID.PptShowBegin);
+                    //WPS鍏ㄥ睆鐑敭澶辨晥闂閲嶈繑PPTservice 鍈垮姞FridayReporter纭繚绾跨▼锟?
+                    WindowsApi.SetForegroundWindow(PptOperator.Instance.SlideShowWindowIntPtr);
+                });
+        }
+
+        /// <summary>
+        /// Every call except the one in Loaded is preceded by CancelSubscribeSelectionChangedEvent,
+        /// so each box keeps exactly one handler. Calling this twice in a row would make every tap
+        /// jump twice.
+        /// </summary>
+        private void SubscribeSelectionChangedEvent()
+        {
+            LeftSlideListBox.SelectionChanged += SlideListBox_SelectionChanged;
+            RightSlideListBox.SelectionChanged += SlideListBox_SelectionChanged;
+        }
+
+        private void CancelSubscribeSelectionChangedEvent()
+        {
+            LeftSlideListBox.SelectionChanged -= SlideListBox_SelectionChanged;
+            RightSlideListBox.SelectionChanged -= SlideListBox_SelectionChanged;
+        }
+
+        private void SetLeftRightOpacity()
+        {
+            ViewHelper.LeftArea.Opacity = 1;
+            ViewHelper.RightArea.Opacity = 1;
+            ViewHelper.LeftArea.IsHitTestVisible = true;
+            ViewHelper.RightArea.IsHitTestVisible = true;
+            ViewHelper.LeftBottomArea.Opacity = 1;
+            ViewHelper.RightBottomArea.Opacity = 1;
+            ViewHelper.LeftBottomArea.IsHitTestVisible = true;
+            ViewHelper.RightBottomArea.IsHitTestVisible = true;
+        }
+
+        private void SetPageIndex(int index)
+        {
+            if (index <= 0)
+            {
+                index = 1;
+            }
+
+            // For a slide range the counter shows the absolute slide number. With StartingSlide 5,
+            // position 1 displays "5/SlidesCount".
+            if (PptOperator.Instance.ShowRangeType == PpSlideShowRangeType.ppShowSlideRange)
+            {
+                index += PptOperator.Instance.StartingSlide - 1;
+            }
+            // A named show lists slides in its own order, so only the number is shown, without a
+            // total.
+            string slideIndex = PptOperator.Instance.ShowRangeType == PpSlideShowRangeType.ppShowNamedSlideShow
+                ? $"{index}"
+                : $"{index}/{PptOperator.Instance.SlidesCount}";
+            ViewHelper.LeftArea.LeftSlideIndexTextBlock.Text = slideIndex;
+            ViewHelper.RightArea.RightSlideIndexTextBlock.Text = slideIndex;
+            ViewHelper.LeftBottomArea.LeftSlideIndexTextBlock.Text = slideIndex;
+            ViewHelper.RightBottomArea.RightSlideIndexTextBlock.Text = slideIndex;
+        }
+
+        /// <summary>
+        /// 鍒濆鍖栫缉鐣ュ浘鍒楄〃椤规暟鎹?
+        /// </summary>
+        private void InitListBoxItem()
+        {
+            // The array is sized to the whole deck and keyed from slide number minus one. The
+            // dictionary keys must lie in 1..SlidesCount. Slides not yet analyzed stay null and
+            // become placeholders.
+            string[] items = new string[PptOperator.Instance.SlidesCount];
+            foreach (KeyValuePair<int, string> keyValuePair in PptAnalyzer.AnalyzedIndexAndThumbnailFilePathDictionary)
+            {
+                items[keyValuePair.Key - 1] = keyValuePair.Value;
+            }
+            SetListBoxItem(items.ToList());
+        }
+
+        /// <summary>
+        /// 璁剧疆缂╃暐鍥惧垪琛ㄩ」鏁版嵁婧?
+        /// </summary>
+        /// <param name="files"></param>
+        private void SetListBoxItem(List<string> files)
+        {
+            if (files == null || !files.Any()) return;
+            
+            // Replacing SlideItems resets selection on both bound ListBoxes. Handlers stay
+            // detached until the new items are in, so that reset never becomes a slide jump.
+            CancelSubscribeSelectionChangedEvent();
+            SlideItems = new ObservableCollection<SlideItem>();
+
+            //瀹屾暣PPT鏃剁殑锟?
+            if (PptOperator.Instance.ShowRangeType == PpSlideShowRangeType.ppShowAll)
+            {
+                int i = 1;
+                foreach (string file in files)
+                {
+                    CreateSlideItem(i++, file);
+                }
+            }
+
+            //閮ㄥ垎PPT鐨勬椂锟?
+            if (PptOperator.Instance.ShowRangeType == PpSlideShowRangeType.ppShowSlideRange)
+            {
+                // files is indexed by absolute slide number, so it must cover slides up to
+                // EndingSlide. Items keep their real slide numbers.
+                for (int i = PptOperator.Instance.StartingSlide; i <= PptOperator.Instance.EndingSlide; ++i)
+                {
+                    CreateSlideItem(i, files[i - 1]);
+                }
+            }
+
+            SubscribeSelectionChangedEvent();
+        }
+
+        public void UpdateListBoxItem(List<string> files)
+        {
+            if (SlideItems == null)
+            {
+                return;
+            }
+
+            //棰勬嚜瀹氫箟鑾峰彇婊＄墖锛岃嚜瀹氫箟澶у皬灏忕殗涓嶅叏闇€瑕侀噸鏂拌寖鍥寸畻锛岃疆璇㈠埌缃戠粶灏变細浣跨敤PPT鐗堟湰绗竴涓幏鍙栧垰濂戒笉鎺夌殑
+            for (int i = 0; i < SlideItems.Count; i++)
+            {
+                // files is matched to SlideItems by position and must have at least
+                // SlideItems.Count entries. Only placeholder items are filled, and items that
+                // already have a thumbnail are left as they are.
+                if (files[i] != null && SlideItems[i].IsPptThumbnail != "True")
+                {
+                    var bitmapImage = new System.Windows.Media.Imaging.BitmapImage(new Uri(files[i]));
+                    SlideItems[i].BitmapImage = bitmapImage;
+                    SlideItems[i].IsPptThumbnail = "True";
+
+                }
+            }
+        }
+
+        private void CreateSlideItem(int index, string filePath)
+        {
+            //缂╃暐鍥剧敓鎴愬け璐ユ椂浣跨敤鑷畾涔夋ā锟?
+            bool isPptThumbnail = !string.IsNullOrEmpty(filePath);
+            SlideItem item = new SlideItem
+            {
+                Index = index,
+                IsPptThumbnail = isPptThumbnail.ToString(),
+                BitmapImage = isPptThumbnail ? new System.Windows.Media.Imaging.BitmapImage(new Uri(filePath)) : null
+            };
+            SlideItems.Add(item);
+        }
+
+        /// <summary>
+        ///   璁剧疆宸ュ叿楂樺厜鏀跺彂鐘讹紝闃叉鍒锋柊鎸夐挳鐘舵€佹椂鍑虹幇鐑啍锟?
+        /// </summary>
+        private void UpdateTimerTick(object sender, EventArgs e)
+        {
+            if (IsExiting || !IsNeedUpdateTimer || !PptOperator.Instance.IsShowing)
+            {
+                return;
+            }
+            SyntacticSugar.TryCatchAction(
+                () =>
+            {
+                // Checked again between steps, so a change to IsNeedUpdateTimer during a step
+                // skips the rest of this tick.
+                if (!IsNeedUpdateTimer) return;
+                UpdateButtonState();
+                if (!IsNeedUpdateTimer) return;
+                UpdateWindowOpacity();
+                UpdateGestureAndMouseLineTrackState();
+
+                WindowStateHelper.UpdateWindowRect(this);
+                // Only a visible overlay is pushed above the slide show window.
+                if (Opacity > 0)
+                {
+                    WindowStateHelper.MakeAppAbovePpt(this);
+                }
+            });
+        }
+
+        private void MainWindow_KeyDown(object sender, KeyEventArgs e)
+        {
+            //镙规嵁瀵规柟鍙嶉杩欓噷鍏蜂綋鐨勫伐鍏稿悎骞朵細鍙戠敓浜х墿鏰滄哀閿洏鐘舵€佸紓甯嵌粖桧?
+            if (e.Key == Key.Escape)
+            {
+                PptOperator.Instance.Exit();
+            }
+            // PageUp, Left and Up go back; PageDown, Right and Down go forward. The key is not
+            // marked handled.
+            if (e.Key == Key.Prior || e.Key == Key.Left || e.Key == Key.Up)
+            {
+                PptOperator.Instance.PreviousPage();
+            }
+            if (e.Key == Key.Next || e.Key == Key.Right || e.Key == Key.Down)
+            {
+                PptOperator.Instance.NextPage();
+            }
+        }
+
+        //鐐瑰嚮缂撴湇ip png绠￠瓟锛岃皟鑷砅PT甯ф暟
+        private void SlideListBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            SyntacticSugar.TryCatchAction(
+                () =>
+                {
+                    var listBox = sender as ListBox;
+                    if (listBox == null)
+                    {
+                        return;
+                    }
+                    // A cleared selection (-1) gives 0 here. SetPageIndex shows it as 1.
+                    int index = listBox.SelectedIndex + 1;
+                    SetPageIndex(index);
+                    PptOperator.Instance.GotoSlide(index);
+                    //缂╃暐鍥捐锟?
+                    FridayReporter.ReportEventImmediately(listBox.Name == "LeftSlideListBox" ? EventID.LeftRegionThumbnailListBoxItem : EventID.RightRegionThumbnailListBoxItem);
+                });
+        }
+
+        private void ReleaseTimerTick(object sender, EventArgs e)
+        {
+            SyntacticSugar.TryCatchAction(() =>
+            {
+                _releaseTimer.Stop();
+                // Every item is pointed at one shared image before the collection is dropped. This
+                // lets the per-slide thumbnails be released.
+                var bitmapImage = new System.Windows.Media.Imaging.BitmapImage(new Uri(ReleaseMemoryImageHelper.GetImageFilePath()));
+                if (SlideItems != null && SlideItems.Any())
+                {
+                    foreach (var item in SlideItems)
+                    {
+                        item.BitmapImage = bitmapImage;
+                    }
+                }
+                // Setting SlideItems to null clears both lists' selection. Detaching first keeps
+                // that from reaching GotoSlide.
+                CancelSubscribeSelectionChangedEvent();
+                SlideItems = null;
+                SubscribeSelectionChangedEvent();
+                // HiddenWindow shrinks the window to 1x1, so the next PlayStoryboard call uses the
+                // "0" variants until ShowBegin restores the size.
+                HiddenWindow();
+                GarbageCollection.Collect();
+            });
+        }
+
+        private void QrGrid_OnMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            QrImage.Visibility = Visibility.Hidden;
+            QrGrid.Visibility = Visibility.Hidden;
+        }
+    }
+}
