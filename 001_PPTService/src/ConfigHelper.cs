@@ -1,5 +1,4 @@
 using System.IO;
-using Sytazo.WebService;
 
 
 namespace PPTService

@@ -13,8 +13,6 @@ using System.Windows.Threading;
 using Microsoft.Office.Interop.PowerPoint;
 using Sytazo.Mcu;
 using Sytazo.Windows;
-using Sytazo.Windows.InkCanvas.Controls;
-using Sytazo.WinformsHelper;
 using PPTService.Collection;
 using PPTService.Resources.Controls;
 using Rect = System.Windows.Rect;

@@ -1,0 +1,12 @@
+namespace PPTService
+{
+    /// <summary>
+    /// How fast PptAnalyzer exports thumbnails in the background.
+    /// </summary>
+    public enum AnalyzeRate
+    {
+        Highest,
+        Middle,
+        Lowest
+    }
+}
