@@ -101,10 +101,12 @@ namespace PPTService
         /// <summary>
         /// Popups and menus follow the tablet's handedness setting and open to the left for
         /// right-handed users. Clearing WPF's cached alignment makes them open the same way on
-        /// every machine, for this process only.
+        /// every machine, for this process only. Reading the setting first fills the cache, so the
+        /// value put there is not read again from the system.
         /// </summary>
         public static void SetPopupParameter()
         {
+            if (!SystemParameters.MenuDropAlignment) return;
             var field = typeof(SystemParameters).GetField("_menuDropAlignment", BindingFlags.NonPublic | BindingFlags.Static);
             field?.SetValue(null, false);
         }
