@@ -78,7 +78,10 @@ namespace PPTService
 
             AssociatedObject.Loaded -= OnLoaded;
             Window window = Window.GetWindow(AssociatedObject);
-            window.SizeChanged -= OnWindowSizeChanged;
+            if (null != window)
+            {
+                window.SizeChanged -= OnWindowSizeChanged;
+            }
         }
 
         private void OnLoaded(object sender, RoutedEventArgs routedEventArgs)

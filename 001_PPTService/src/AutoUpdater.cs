@@ -71,6 +71,7 @@ namespace PPTService
             // The parameterless WaitForExit also waits for redirected output handling to finish,
             // so newVersion is final before the comparison.
             pro.WaitForExit();
+            pro.Dispose();
 
             if (newVersion != new Version())
             {

@@ -14,7 +14,7 @@ namespace PPTService
         /// ContentMargin
         /// </summary>
         public static readonly DependencyProperty ContentMarginProperty =
-            DependencyProperty.RegisterAttached("ContentMargin", typeof(Thickness), typeof(ControlHelper), new PropertyMetadata(null));
+            DependencyProperty.RegisterAttached("ContentMargin", typeof(Thickness), typeof(ControlHelper), new PropertyMetadata(new Thickness()));
 
         public static Thickness GetContentMargin(DependencyObject obj)
         {

@@ -455,7 +455,9 @@ namespace PPTService
 
                     if (isFinished)
                     {
-                        SetListBoxItem(files);
+                        // A thumbnail that fails to load is logged and the analysis goes on, so
+                        // DoAfterAnalyzePpt still clears the flag and starts the update timer.
+                        SyntacticSugar.TryCatchAction(() => SetListBoxItem(files));
                         DoAfterAnalyzePpt();
                     }
                     else
@@ -490,7 +492,7 @@ namespace PPTService
                                 loadingView.Progress = 100;
                             });
 
-                        InitListBoxItem();
+                        SyntacticSugar.TryCatchAction(InitListBoxItem);
 
                         LoadingScreen<LoadingView>.Current.UsingLoadingThread(
                             loadingView =>

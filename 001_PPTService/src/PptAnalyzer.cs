@@ -65,12 +65,13 @@ namespace PPTService
         public static void StartAnalyzeAllAsync(AnalyzeRate rate)
         {
             // Nothing starts when every slide already has a thumbnail or a full export holds the
-            // lock. A later call while the thread runs only changes the sleep time.
+            // lock. A later call while the thread runs changes the sleep time and cancels a
+            // pending stop.
             if (IsAnalyzeOver() || _isAnalyzingAll) return;
+            _isBreakExportAsync = false;
             if (!IsAnalyzeAllAsyncRunning && PptOperator.Instance.IsShowing)
             {
                 _thread = new Thread(AnalyzeAsync) {IsBackground = true};
-                _isBreakExportAsync = false;
                 _thread.Start();
             }
             CurrentAnalyzeRate = rate;
@@ -175,12 +176,16 @@ namespace PPTService
                     () =>
                     {
                         var images = new string[PptOperator.Instance.SlidesCount];
-                        foreach (var item in AnalyzedIndexAndThumbnailFilePathDictionary)
+                        // Exports add to the dictionary under this lock on other threads.
+                        lock (AnalyzeLocker)
                         {
-                            var index = item.Key - 1;
-                            if (index >= 0 && index <= images.Length - 1)
+                            foreach (var item in AnalyzedIndexAndThumbnailFilePathDictionary)
                             {
-                                images[index] = item.Value;
+                                var index = item.Key - 1;
+                                if (index >= 0 && index <= images.Length - 1)
+                                {
+                                    images[index] = item.Value;
+                                }
                             }
                         }
                         ViewHelper.MainWindow.UpdateListBoxItem(images.ToList());
@@ -237,8 +242,9 @@ namespace PPTService
                         .ToList();
                     if (exportProgress != null) exportProgress(1);
                 }
-                catch (Exception)
+                catch (Exception e)
                 {
+                    Log.WriteError(e.ToString());
                     imageFiles = new List<string>();
                 }
                 finally
@@ -398,6 +404,8 @@ namespace PPTService
                 {
                     _md5 = Md5SecurityUtility.GetShaFromFile(filePath);
                 }
+                else
+                    _md5 = null;
 
                 if (string.IsNullOrEmpty(_md5)) return false;
 

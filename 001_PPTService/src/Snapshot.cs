@@ -33,6 +33,7 @@ namespace PPTService
             // This second HBITMAP belongs to the caller and is freed right after the WPF copy is
             // made.
             IntPtr hBitmap = bitmap.GetHbitmap();
+            bitmap.Dispose();
             BitmapSource result = Imaging.CreateBitmapSourceFromHBitmap(
                 hBitmap,
                 IntPtr.Zero, Int32Rect.Empty,

@@ -13,8 +13,9 @@ namespace PPTService
         {
             InitializeComponent();
             VersionTextBlock.Text = App.Version;
-            // Lets an ending slideshow close this window through the dispatcher.
+            // Lets an ending slideshow close this window through the dispatcher, until it closes.
             PptOperator.Instance.ShowEnd += Instance_ShowEnd;
+            Closed += (s, e) => PptOperator.Instance.ShowEnd -= Instance_ShowEnd;
         }
 
         private void Instance_ShowEnd(object sender, System.EventArgs e)

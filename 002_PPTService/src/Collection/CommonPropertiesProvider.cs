@@ -56,16 +56,21 @@ namespace PPTService.Collection
             {
                 // Returns the MAC of the first IP-enabled adapter in WMI enumeration order,
                 // uppercased, or null when there is none.
-                var mc = new ManagementClass("Win32_NetworkAdapterConfiguration");
-                var moc = mc.GetInstances();
-                foreach (var mo in moc)
+                using (var mc = new ManagementClass("Win32_NetworkAdapterConfiguration"))
+                using (var moc = mc.GetInstances())
                 {
-                    if ((bool) mo["IPEnabled"])
+                    foreach (var mo in moc)
                     {
-                        return mo["MacAddress"].ToString().ToUpper();
-                    }
+                        if ((bool) mo["IPEnabled"])
+                        {
+                            using (mo)
+                            {
+                                return mo["MacAddress"].ToString().ToUpper();
+                            }
+                        }
 
-                    mo.Dispose();
+                        mo.Dispose();
+                    }
                 }
 
                 return null;

@@ -15,6 +15,8 @@ namespace PPTService.Collection
 
         private static Lazy<EventReporter> _theEventReporter;
 
+        private static bool _isEventCacheSent;
+
         private static readonly ConcurrentDictionary<string, string> EventCache =
             new ConcurrentDictionary<string, string>();
 
@@ -38,16 +40,21 @@ namespace PPTService.Collection
             {
                 var eventReporter = new EventReporter(CollectionConfig.FridayKey,
                     new CommonPropertiesProvider(appName, appVersion));
-                foreach (var item in EventCache)
+                lock (EventCache)
                 {
-                    if (item.Value == null)
+                    foreach (var item in EventCache)
                     {
-                        eventReporter.ReportEventImmediately(item.Key.Trim());
+                        if (item.Value == null)
+                        {
+                            eventReporter.ReportEventImmediately(item.Key.Trim());
+                        }
+                        else
+                        {
+                            eventReporter.ReportEventImmediately(item.Key.Trim(), item.Value);
+                        }
                     }
-                    else
-                    {
-                        eventReporter.ReportEventImmediately(item.Key.Trim(), item.Value);
-                    }
+
+                    _isEventCacheSent = true;
                 }
 
                 return eventReporter;
@@ -86,16 +93,21 @@ namespace PPTService.Collection
                 return;
             }
 
-            // Once the reporter exists, delayed events are sent at once and no longer cached.
-            if (_theEventReporter.IsValueCreated)
+            // Once the reporter has sent the cache, delayed events are sent at once and no longer
+            // cached. The check and the add hold the lock the cache is sent under, so no event is
+            // added after it was sent.
+            lock (EventCache)
             {
-                ReportEventImmediately(eventId);
-                return;
+                if (!_isEventCacheSent)
+                {
+                    // The cache is keyed by event id: a repeated delayed event before the reporter
+                    // starts is kept only once, with its first value.
+                    EventCache.TryAdd(eventId, null);
+                    return;
+                }
             }
 
-            // The cache is keyed by event id: a repeated delayed event before the reporter starts
-            // is kept only once, with its first value.
-            EventCache.TryAdd(eventId, null);
+            ReportEventImmediately(eventId);
         }
 
         public static void ReportEventDelayed(string eventId, string eventValue)
@@ -106,13 +118,16 @@ namespace PPTService.Collection
                 return;
             }
 
-            if (_theEventReporter.IsValueCreated)
+            lock (EventCache)
             {
-                ReportEventImmediately(eventId, eventValue);
-                return;
+                if (!_isEventCacheSent)
+                {
+                    EventCache.TryAdd(eventId, eventValue);
+                    return;
+                }
             }
 
-            EventCache.TryAdd(eventId, eventValue);
+            ReportEventImmediately(eventId, eventValue);
         }
     }
 }
