@@ -52,14 +52,8 @@ namespace PPTService
             get { return Opacity < 0.1; }
         }
 
-        /// <summary>
-        /// 鑴卞急鐘舵€?
-        /// </summary>
         public bool IsExiting { get; set; }
 
-        /// <summary>
-        /// 鍒锋柊鎸夐挳鐘舵€佺殑璁℃椂鍣?
-        /// </summary>
         public DispatcherTimer UpdateTimer { get; set; }
 
         private readonly DispatcherTimer _releaseTimer;
@@ -92,7 +86,6 @@ namespace PPTService
 
             PreviewKeyDown += MainWindow_KeyDown;
 
-            // 杩樺師绐楀彛鍘熸潵鐨勫ぇ灏忥紝鑰槸鎱㈡參绔嬪嵆鎴愮煩褰㈢殑鍒濆鍖栵紝骞舵斁鍦ㄥ乏涓婅
             SizeChanged += MainWindow_SizeChanged;
             LocationChanged += MainWindow_LocationChanged;
 
@@ -105,7 +98,6 @@ namespace PPTService
 
         private void MainWindow_Loaded(object sender, RoutedEventArgs e)
         {
-            //澶ф, 灏忔潯, 宸ュ叿鏍忎粠鍙充笂
             if (PptVersionManager.IsOffice2016OrLater)
             {
                 LeftBottomButtonGrid.Children.Add(ViewHelper.LeftBottomArea);
@@ -149,7 +141,6 @@ namespace PPTService
 
         private void MainWindow_SizeChanged(object sender, SizeChangedEventArgs e)
         {
-            //璬冉璇庍傸娴?
             AdjustFontSizeAndStyle();
         }
 
@@ -175,7 +166,6 @@ namespace PPTService
                             _releaseTimer?.Stop();
                             Show();
                             Activate();
-                            //绐楀彛鎵€鍦ㄥ睆骞曞彉鍖栬皟鐢ㄦ鏌ュ~鍏?
                             AdjustFontSizeAndStyle();
                             ViewHelper.BottomArea?.InitializeBottomArea();
                             _currentPageIndex = PptOperator.Instance.CurrentShowPosition;
@@ -205,13 +195,12 @@ namespace PPTService
                     // catches up with UpdatePageIndex when the window becomes visible again.
                     if (IsTransparent)
                     {
-                        return; //绐楀彛閫忔槑鐨勬椂鍊欎娇鍥惧儚涓嶈窡闅忕炕椤?
+                        return;
                     }
                     UpdatePageIndex();
                 });
         }
 
-        //楂樺眰闈㈡澘鐍栧眰鐐瑰嚮浜嬩欢
         private void HighMaskButton_Click(object sender, RoutedEventArgs e)
         {
             SyntacticSugar.TryCatchAction(
@@ -225,12 +214,10 @@ namespace PPTService
                     IsLeftSlideManagerViewShowed = false;
                     IsRightSlideManagerViewShowed = false;
                     WindowsApi.SetForegroundWindow(PptOperator.Instance.SlideShowWindowIntPtr);
-                    //鐐瑰嚮PPT绐楀彛鐨勯珮灞傚府鍔╂寜閽?闅愯棌缂╃暐鍥炬潯
                     FridayReporter.ReportEventImmediately(EventID.CenterRegionHiddenThumbnailListBox);
                 });
         }
 
-        //浣庡眰闈㈡澘鐍栧眰鐐瑰嚮浜嬩欢
         private void LowMaskButton_Click(object sender, MouseButtonEventArgs e)
         {
             ViewHelper.InnerBoardWindow.HiddenWindow();
@@ -310,8 +297,6 @@ namespace PPTService
             (Resources["HiddenRightCenterButtonGridStoryBoard"] as Storyboard)?.Begin();
         }
 
-
-        //StoryBoardName涓烘牴鎹珷navigation閲嶆柊璁惧畾鍚嶇О鐨勫姩鐢?鍘熷悕绉?+涓変釜渚嬪瓙1920(.ToString鏄剧ず灏忕偣, 鍏堟竻闄や簡).x 1366<=.x<=1920 x<1366
         public void PlayStoryboard(string storyBoardName)
         {
             if (Width > 3800)
@@ -345,7 +330,6 @@ namespace PPTService
         private void UpdateButtonState()
         {
             PptOperator.Instance.UpdatePointerColor();
-            //鍩哄噯楠岃瘉绐楀彛
             ViewHelper.BottomArea.IsInnerBoardWindowShowing = ViewHelper.InnerBoardWindow.IsShowing;
             // While the inner board is showing, the tool buttons keep their state instead of
             // following the pointer type.
@@ -353,18 +337,13 @@ namespace PPTService
             {
                 return;
             }
-            //meetingboard鍜宑urrentIsMeetingboard涓嶄竴鑷?
             ViewHelper.BottomArea.UpdateButtonState(PptOperator.Instance.PointerType);
         }
 
         private void UpdateWindowOpacity()
         {
-            // 灏忣PT缁樺埗涔嬪悗浼氱粰瀹冦€傘劯
             if (_isAnalyzing) return;
-            //灏忣PT妯″紡闅愯棌
-            //鑾峰彇PPT鐨勬樉绀虹姸锟?
             bool pptWindowShowing = WindowStateHelper.GetPptShowingState(this);
-            //闈為€忓害鍒ゆ柇閬垮厤resize寮曡捣鐨勬姈锟?
             if (IsTransparent && pptWindowShowing)
             {
                 // The page counter may be stale after a transparent spell, because NextSlide
@@ -411,18 +390,12 @@ namespace PPTService
             MouseHelper.Instance.Start();
         }
 
-        /// <summary>
-        /// 鐢ㄥ叧闂榖roadcast銆佹潈闄愬紓甯哥殑鐣岄潰鏉ユ浛浠ｇ獥鍙ｆ仮锟?
-        /// </summary>
         public void HiddenWindow()
         {
-            //缂╁皬绐楀彛骞剁Щ鍔ㄥ埌鎴睆灏哄锟?
             Width = 1;
             Height = 1;
             // Right and Bottom in WindowRect are absolute edges, not sizes.
             WindowStateHelper.PreWindowRect.Bottom = 1;
-            //绮惧崕鐗堥殣钘忛渶绾跨▼锟?
-            //鏌愪簺鏂瑰紡闇€瑕侀殣钘忚繛锟?00ms鏉ラ槻姝X鍏夊垷
             DispatcherTask.Start(100, Hide);
         }
 
@@ -438,7 +411,6 @@ namespace PPTService
             SyntacticSugar.TryCatchAction(
                 () =>
                 {
-                    //瑙ｅ喅鍦……PS妯″紡涓嬪湪FileIO妯″紡鍔犺浇PPT浼氬嚭鐜板紓甯镐腑鏂殑闂
                     string path = PptOperator.Instance.PptFilePath;
                     List<string> files;
                     bool isFinished = PptAnalyzer.FindAlreadyAnalyzedFiles(path, out files);
@@ -448,7 +420,6 @@ namespace PPTService
                     if ((SlideItems != null && path == _prePptFilePath && isFinished) ||
                         PptOperator.Instance.ShowRangeType == PpSlideShowRangeType.ppShowNamedSlideShow)
                     {
-                        //绐楀彛鐐瑰嚮鍒嗘瀽 && 璇ユ枃浠跺凡缁忓垎鏋愬畬 || 鑷畾涔夌殑锟?ppt骞荤伅鐗囩被锟?
                         DoAfterAnalyzePpt();
                         return;
                     }
@@ -462,8 +433,6 @@ namespace PPTService
                     }
                     else
                     {
-                        #region 闇€鍒嗘瀽鐨凱PT锟?
-
                         LoadingScreen<LoadingView>.Current.Show(
                             new Rect
                             {
@@ -503,8 +472,6 @@ namespace PPTService
                                 // the loading thread, after it pushes its last frame.
                                 SyntacticSugar.CurrentDispatcherBeginInvoke(DoAfterAnalyzePpt);
                             });
-
-                        #endregion
                     }
 
                     // Reached after both the cached and the fresh-analysis paths, so the next show
@@ -513,9 +480,6 @@ namespace PPTService
                 });
         }
 
-        /// <summary>
-        /// 鑴卞急PPT鎺у埗鑲㈡満from鍋滀笅锟?
-        /// </summary>
         private void ShowEnd()
         {
             SyntacticSugar.TryCatchAction(
@@ -524,7 +488,6 @@ namespace PPTService
                     SyntacticSugar.CurrentDispatcherBeginInvoke(
                         () =>
                         {
-                            //撅紒鍙栨秷鎵€鏈塸pt鐩稿叧鍔ㄤ綔 濡傛灉鏄熉PT鍒欎笉鍋氫换鎰忓姩浣滐紒
                             if (!ConfigHelper.Instance.IsNeedStart() && IsTransparent) return;
 
                             // Opacity 0 first makes IsTransparent true. This stops the timer's
@@ -550,26 +513,17 @@ namespace PPTService
                 });
         }
 
-        /// <summary>
-        /// 閲嶇疆绐楀彛瀛樺偍鐨勭晫闈㈠昂锟?
-        /// </summary>
         private void ResetPreWindowRect()
         {
             WindowStateHelper.PreWindowRect = new WindowRect()
             {
                 Left = (int)Left,
                 Top = (int)Top,
-                //璇ャ揃indowRect涓殑right銆乥ottom璇箟瀹為檯涓婁负绐楀彛鐨剋idth銆乭eight
                 Right = (int)(Left + Width),
                 Bottom = (int)(Top + Height)
             };
         }
 
-        /// <summary>
-        ///Left,Center,Right鐨勫]鑸嶄綅缃瓧浣撳ぇ锟 缂╃暐鍥炬潯忚壊
-        ///娉細Left鍜孯ight鐨勫湶鑸嶄綅缃窡cetner鐨勪笉涓€鏍?鐩墠鑷畾涔夊親鑸嶄綅缃斁鍒癈enter甯冨眬锟?2016涓杩?
-        ///鍗撴偿鏃垮鎺掔増灏忛┊椹瘎璁猴細绯荤粺涓嶆敮鎸佸睏闅剧梾锟?
-        /// </summary>
         private void AdjustFontSizeAndStyle()
         {
             // These defaults apply only when Width is 0 or less. Otherwise one of the bands below
@@ -618,7 +572,6 @@ namespace PPTService
                     PlayHiddenRightCenterButtonGridStoryboard();
 
                     FridayReporter.ReportEventImmediately(EventID.PptShowBegin);
-                    //WPS鍏ㄥ睆鐑敭澶辨晥闂閲嶈繑PPTservice 鍈垮姞FridayReporter纭繚绾跨▼锟?
                     WindowsApi.SetForegroundWindow(PptOperator.Instance.SlideShowWindowIntPtr);
                 });
         }
@@ -676,9 +629,6 @@ namespace PPTService
             ViewHelper.RightBottomArea.RightSlideIndexTextBlock.Text = slideIndex;
         }
 
-        /// <summary>
-        /// 鍒濆鍖栫缉鐣ュ浘鍒楄〃椤规暟鎹?
-        /// </summary>
         private void InitListBoxItem()
         {
             // The array is sized to the whole deck and keyed from slide number minus one. The
@@ -692,10 +642,6 @@ namespace PPTService
             SetListBoxItem(items.ToList());
         }
 
-        /// <summary>
-        /// 璁剧疆缂╃暐鍥惧垪琛ㄩ」鏁版嵁婧?
-        /// </summary>
-        /// <param name="files"></param>
         private void SetListBoxItem(List<string> files)
         {
             if (files == null || !files.Any()) return;
@@ -705,7 +651,6 @@ namespace PPTService
             CancelSubscribeSelectionChangedEvent();
             SlideItems = new ObservableCollection<SlideItem>();
 
-            //瀹屾暣PPT鏃剁殑锟?
             if (PptOperator.Instance.ShowRangeType == PpSlideShowRangeType.ppShowAll)
             {
                 int i = 1;
@@ -715,7 +660,6 @@ namespace PPTService
                 }
             }
 
-            //閮ㄥ垎PPT鐨勬椂锟?
             if (PptOperator.Instance.ShowRangeType == PpSlideShowRangeType.ppShowSlideRange)
             {
                 // files is indexed by absolute slide number, so it must cover slides up to
@@ -736,7 +680,6 @@ namespace PPTService
                 return;
             }
 
-            //棰勬嚜瀹氫箟鑾峰彇婊＄墖锛岃嚜瀹氫箟澶у皬灏忕殗涓嶅叏闇€瑕侀噸鏂拌寖鍥寸畻锛岃疆璇㈠埌缃戠粶灏变細浣跨敤PPT鐗堟湰绗竴涓幏鍙栧垰濂戒笉鎺夌殑
             for (int i = 0; i < SlideItems.Count; i++)
             {
                 // files is matched to SlideItems by position and must have at least
@@ -754,7 +697,6 @@ namespace PPTService
 
         private void CreateSlideItem(int index, string filePath)
         {
-            //缂╃暐鍥剧敓鎴愬け璐ユ椂浣跨敤鑷畾涔夋ā锟?
             bool isPptThumbnail = !string.IsNullOrEmpty(filePath);
             SlideItem item = new SlideItem
             {
@@ -765,9 +707,6 @@ namespace PPTService
             SlideItems.Add(item);
         }
 
-        /// <summary>
-        ///   璁剧疆宸ュ叿楂樺厜鏀跺彂鐘讹紝闃叉鍒锋柊鎸夐挳鐘舵€佹椂鍑虹幇鐑啍锟?
-        /// </summary>
         private void UpdateTimerTick(object sender, EventArgs e)
         {
             if (IsExiting || !IsNeedUpdateTimer || !PptOperator.Instance.IsShowing)
@@ -796,7 +735,6 @@ namespace PPTService
 
         private void MainWindow_KeyDown(object sender, KeyEventArgs e)
         {
-            //镙规嵁瀵规柟鍙嶉杩欓噷鍏蜂綋鐨勫伐鍏稿悎骞朵細鍙戠敓浜х墿鏰滄哀閿洏鐘舵€佸紓甯嵌粖桧?
             if (e.Key == Key.Escape)
             {
                 PptOperator.Instance.Exit();
@@ -813,7 +751,6 @@ namespace PPTService
             }
         }
 
-        //鐐瑰嚮缂撴湇ip png绠￠瓟锛岃皟鑷砅PT甯ф暟
         private void SlideListBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             SyntacticSugar.TryCatchAction(
@@ -828,7 +765,6 @@ namespace PPTService
                     int index = listBox.SelectedIndex + 1;
                     SetPageIndex(index);
                     PptOperator.Instance.GotoSlide(index);
-                    //缂╃暐鍥捐锟?
                     FridayReporter.ReportEventImmediately(listBox.Name == "LeftSlideListBox" ? EventID.LeftRegionThumbnailListBoxItem : EventID.RightRegionThumbnailListBoxItem);
                 });
         }
