@@ -19,7 +19,7 @@ namespace PPTService
             return CreateFolder(Path.Combine(RootPath(), "Log"));
         }
 
-        public static string TemPath()
+        public static string TempPath()
         {
             return CreateFolder(Path.Combine(Path.GetTempPath(), "PPTService"));
         }

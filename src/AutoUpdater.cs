@@ -47,7 +47,7 @@ namespace PPTService
                 return;
             }
 
-            Process pro = new Process()
+            Process process = new Process()
             {
                 StartInfo =
                 {
@@ -58,7 +58,7 @@ namespace PPTService
                     UseShellExecute = false,
                 },
             };
-            pro.OutputDataReceived += (sender, e) =>
+            process.OutputDataReceived += (sender, e) =>
             {
                 Version temp;
                 if (Version.TryParse(e.Data, out temp))
@@ -66,12 +66,12 @@ namespace PPTService
                     newVersion = temp;
                 }
             };
-            pro.Start();
-            pro.BeginOutputReadLine();
+            process.Start();
+            process.BeginOutputReadLine();
             // The parameterless WaitForExit also waits for redirected output handling to finish,
             // so newVersion is final before the comparison.
-            pro.WaitForExit();
-            pro.Dispose();
+            process.WaitForExit();
+            process.Dispose();
 
             if (newVersion != new Version())
             {
@@ -96,7 +96,7 @@ namespace PPTService
         private static void InnerUpdate()
         {
             var updater = TryToGetUpdater();
-            Process pro = new Process()
+            Process process = new Process()
             {
                 StartInfo =
                 {
@@ -105,7 +105,7 @@ namespace PPTService
                     FileName = updater,
                 },
             };
-            pro.Start();
+            process.Start();
         }
 
         private static string TryToGetUpdater()

@@ -37,12 +37,12 @@ namespace PPTService
                 return;
             }
 
-            var ret = McuService.FindMcu();
+            var isMcuFound = McuService.FindMcu();
 
             // A first detection also sets IsNeedStart to true, whatever the probe found.
             ConfigController.IsNeedStart = true;
 
-            ConfigController.IsVelsatecDevice = ret ? CheckedTrue : CheckedFalse;
+            ConfigController.IsVelsatecDevice = isMcuFound ? CheckedTrue : CheckedFalse;
         }
 
         public bool IsNeedStart()

@@ -90,10 +90,10 @@ namespace PPTService
 
         private void InitializeMagnifierWindow()
         {
-            var boundsF = System.Windows.Forms.SystemInformation.VirtualScreen;
+            var virtualScreen = System.Windows.Forms.SystemInformation.VirtualScreen;
             // One snapshot feeds both brushes, so the background and the lens always show the same
             // image. It is taken once and does not follow later screen changes.
-            RootCanvasBackgroundImage.ImageSource = Snapshot.Take(boundsF);
+            RootCanvasBackgroundImage.ImageSource = Snapshot.Take(virtualScreen);
             MagnifierImage.ImageSource = RootCanvasBackgroundImage.ImageSource;
 
             SetWindowRect();
@@ -101,14 +101,14 @@ namespace PPTService
 
         private void SetWindowRect() //主要是高度的设置
         {
-            var boundsF = System.Windows.Forms.SystemInformation.VirtualScreen;
+            var virtualScreen = System.Windows.Forms.SystemInformation.VirtualScreen;
             WindowStartupLocation = WindowStartupLocation.Manual;
-            Left = boundsF.Left;
-            Top = boundsF.Top;
+            Left = virtualScreen.Left;
+            Top = virtualScreen.Top;
             // The window spans the whole virtual screen in DIPs: 3840 physical pixels at DpiFactor
             // 2 gives 1920.
-            Width = boundsF.Width / ScreenHelper.DpiFactor;
-            Height = boundsF.Height / ScreenHelper.DpiFactor;
+            Width = virtualScreen.Width / ScreenHelper.DpiFactor;
+            Height = virtualScreen.Height / ScreenHelper.DpiFactor;
             AdjustButtonBorderMargin();
             AdjustMagnifierBorder();
         }

@@ -129,9 +129,9 @@ namespace PPTService
 
             WindowsApi.SetPopupParameter();
 
-            PptOperator.Instance.ShowBegin += _pptOperatorShowBegin;
-            PptOperator.Instance.ShowEnd += _pptOperatorShowEnd;
-            PptOperator.Instance.NextSlide += PptOperatorNextSlide;
+            PptOperator.Instance.ShowBegin += PptOperator_ShowBegin;
+            PptOperator.Instance.ShowEnd += PptOperator_ShowEnd;
+            PptOperator.Instance.NextSlide += PptOperator_NextSlide;
         }
 
         private void MainWindow_LocationChanged(object sender, EventArgs e)
@@ -144,7 +144,7 @@ namespace PPTService
             AdjustFontSizeAndStyle();
         }
 
-        public void _pptOperatorShowBegin(object sender, EventArgs e)
+        public void PptOperator_ShowBegin(object sender, EventArgs e)
         {
             SyntacticSugar.TryCatchAction(
                 () =>
@@ -181,12 +181,12 @@ namespace PPTService
                 });
         }
 
-        private void _pptOperatorShowEnd(object sender, EventArgs e)
+        private void PptOperator_ShowEnd(object sender, EventArgs e)
         {
             ShowEnd();
         }
 
-        private void PptOperatorNextSlide(object sender, EventArgs e)
+        private void PptOperator_NextSlide(object sender, EventArgs e)
         {
             SyntacticSugar.CurrentDispatcherBeginInvoke(
                 () =>
@@ -257,7 +257,7 @@ namespace PPTService
             HighMaskButton.Visibility = Visibility.Hidden;
             PlayHiddenLeftCenterButtonGridStoryboard();
             WindowsApi.SetForegroundWindow(PptOperator.Instance.SlideShowWindowIntPtr);
-            PptAnalyzer.StopAnalyzeAllAsyn();
+            PptAnalyzer.StopAnalyzeAllAsync();
         }
 
         private void HiddenRightSlideManagerView_OnCompleted(object sender, EventArgs e)
@@ -266,7 +266,7 @@ namespace PPTService
             HighMaskButton.Visibility = Visibility.Hidden;
             PlayHiddenRightCenterButtonGridStoryboard();
             WindowsApi.SetForegroundWindow(PptOperator.Instance.SlideShowWindowIntPtr);
-            PptAnalyzer.StopAnalyzeAllAsyn();
+            PptAnalyzer.StopAnalyzeAllAsync();
         }
 
         public void PlayHiddenLeftSlideManagerViewStoryboard()
@@ -529,7 +529,7 @@ namespace PPTService
             // These defaults apply only when Width is 0 or less. Otherwise one of the bands below
             // overrides them.
             double fontSize = 13;
-            string sileItemStyle = @"Style.ListBox1440";
+            string listBoxStyle = @"Style.ListBox1440";
 
             if (Width > 3800)
             {
@@ -537,25 +537,25 @@ namespace PPTService
                 // longer, e.g. "100/120". At 1920 wide with 150 slides this gives 11 and
                 // Style.ListBox1440.
                 fontSize = PptOperator.Instance.SlidesCount >= 100 ? 20 : 30;
-                sileItemStyle = @"Style.ListBox3800";
+                listBoxStyle = @"Style.ListBox3800";
             }
             if (Width > 1440 && Width <= 3800)
             {
                 fontSize = PptOperator.Instance.SlidesCount >= 100 ? 11 : 13;
-                sileItemStyle = @"Style.ListBox1440";
+                listBoxStyle = @"Style.ListBox1440";
             }
             if (Width > 0 && Width <= 1440)
             {
                 fontSize = PptOperator.Instance.SlidesCount >= 100 ? 7 : 9;
-                sileItemStyle = @"Style.ListBox0";
+                listBoxStyle = @"Style.ListBox0";
             }
 
             ViewHelper.LeftArea.LeftSlideIndexTextBlock.FontSize = fontSize;
             ViewHelper.RightArea.RightSlideIndexTextBlock.FontSize = fontSize;
             ViewHelper.LeftBottomArea.LeftSlideIndexTextBlock.FontSize = fontSize;
             ViewHelper.RightBottomArea.RightSlideIndexTextBlock.FontSize = fontSize;
-            LeftSlideListBox.Style = Resources[sileItemStyle] as Style;
-            RightSlideListBox.Style = Resources[sileItemStyle] as Style;
+            LeftSlideListBox.Style = Resources[listBoxStyle] as Style;
+            RightSlideListBox.Style = Resources[listBoxStyle] as Style;
         }
 
         private void DoAfterAnalyzePpt()

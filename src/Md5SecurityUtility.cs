@@ -10,7 +10,7 @@ namespace PPTService
         /// The MD5 hash of the file's bytes as lowercase hex, so one content gives one key
         /// wherever the file lies.
         /// </summary>
-        public static string GetShaFromFile(string path)
+        public static string GetMd5FromFile(string path)
         {
             using (var md5 = MD5.Create())
             using (var stream = File.OpenRead(path))

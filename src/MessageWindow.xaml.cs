@@ -19,7 +19,7 @@ namespace PPTService
             DataContext = this;
             Loaded += MessageWindow_Loaded;
             // The overlay covers the main window's bounds, and the text sits at the bottom above
-            // PerchGrid.
+            // PlaceholderGrid.
             Top = ViewHelper.MainWindow.Top;
             Left = ViewHelper.MainWindow.Left;
             Width = ViewHelper.MainWindow.Width;
@@ -56,17 +56,17 @@ namespace PPTService
             // Widths between 1400 and 1440 match no branch and keep the XAML defaults.
             if (Width > 3800d)
             {
-                PerchGrid.Height = 140;
+                PlaceholderGrid.Height = 140;
                 MessageTextBlock.FontSize = 32;
             }
             if (Width <= 3800d && Width > 1440d)
             {
-                PerchGrid.Height = 80;
+                PlaceholderGrid.Height = 80;
                 MessageTextBlock.FontSize = 18;
             }
             if (Width <= 1400d && Width > 0)
             {
-                PerchGrid.Height = 50;
+                PlaceholderGrid.Height = 50;
                 MessageTextBlock.FontSize = 12;
             }
         }

@@ -89,7 +89,7 @@ namespace PPTService
             }
         }
 
-        public static void StopAnalyzeAllAsyn()
+        public static void StopAnalyzeAllAsync()
         {
             if (!IsAnalyzeAllAsyncRunning) return;
             _isBreakExportAsync = true;
@@ -102,7 +102,7 @@ namespace PPTService
             if (startIndex + range < 1 || startIndex - range > PptOperator.Instance.SlidesCount) return false;
             // The background loop is told to stop before this range is exported, so the slides
             // near the requested position take priority.
-            StopAnalyzeAllAsyn();
+            StopAnalyzeAllAsync();
             bool result = PptExportRangeImage(PptOperator.Instance.PptFilePath, null, startIndex, range);
             // The background loop starts its next scans from here, so later exports fan out from
             // the requested slide.
@@ -201,7 +201,7 @@ namespace PPTService
                 _isAnalyzingAll = true;
                 IsBreakExport = false;
                 imageFiles = new List<string>();
-                StopAnalyzeAllAsyn();
+                StopAnalyzeAllAsync();
                 try
                 {
                     foreach (var slide in PptOperator.Instance.Slides)
@@ -340,14 +340,14 @@ namespace PPTService
         {
             if (string.IsNullOrEmpty(_md5))
             {
-                ThumbnailFilePath = Path.Combine(AppPath.TemPath(), Guid.NewGuid().ToString());
+                ThumbnailFilePath = Path.Combine(AppPath.TempPath(), Guid.NewGuid().ToString());
                 if (!Directory.Exists(ThumbnailFilePath)) Directory.CreateDirectory(ThumbnailFilePath);
             }
             else
             {
                 if (!ThumbnailFilePathDictionary.ContainsKey(_md5))
                 {
-                    ThumbnailFilePath = Path.Combine(AppPath.TemPath(), Guid.NewGuid().ToString());
+                    ThumbnailFilePath = Path.Combine(AppPath.TempPath(), Guid.NewGuid().ToString());
                     if (!Directory.Exists(ThumbnailFilePath)) Directory.CreateDirectory(ThumbnailFilePath);
                     ThumbnailFilePathDictionary.Add(_md5, ThumbnailFilePath);
                 }
@@ -402,7 +402,7 @@ namespace PPTService
                         AnalyzeFinishedFilePathDictionary.FirstOrDefault(d => d.Value == filePath).Key;
                 else if (File.Exists(filePath))
                 {
-                    _md5 = Md5SecurityUtility.GetShaFromFile(filePath);
+                    _md5 = Md5SecurityUtility.GetMd5FromFile(filePath);
                 }
                 else
                     _md5 = null;

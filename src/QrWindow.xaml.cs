@@ -34,7 +34,7 @@ namespace PPTService
             // 3800 gives 600, and above 0 up to 1440 gives 400.
             AdjustImageSize();
 
-            PptOperator.Instance.ShowEnd += PPT_ShowEnd;
+            PptOperator.Instance.ShowEnd += Instance_ShowEnd;
 
             var storyboard = Resources["StoryBoard.ShowQrImage"] as Storyboard;
             storyboard?.Begin();
@@ -45,10 +45,10 @@ namespace PPTService
             // Hands focus back to the slideshow window after the overlay goes away. Failures are
             // only logged.
             SyntacticSugar.TryCatchAction(() => { WindowsApi.SetForegroundWindow(PptOperator.Instance.SlideShowWindowIntPtr); });
-            PptOperator.Instance.ShowEnd -= PPT_ShowEnd;
+            PptOperator.Instance.ShowEnd -= Instance_ShowEnd;
         }
 
-        private void PPT_ShowEnd(object sender, EventArgs e)
+        private void Instance_ShowEnd(object sender, EventArgs e)
         {
             // Close is queued on the UI dispatcher instead of being called from the thread that
             // raised ShowEnd.

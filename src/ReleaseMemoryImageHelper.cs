@@ -12,7 +12,7 @@ namespace PPTService
         /// </summary>
         public static string GetImageFilePath()
         {
-            var path = Path.Combine(AppPath.TemPath(), "release.png");
+            var path = Path.Combine(AppPath.TempPath(), "release.png");
             if (!File.Exists(path))
             {
                 using (var bitmap = new Bitmap(1, 1))

@@ -15,30 +15,30 @@ namespace PPTService
         /// </summary>
         public static BitmapSource Take(double x, double y, double width, double height)
         {
-            IntPtr hscrdc = WindowsApi.GetDesktopWindow();
-            IntPtr hmemdc = WindowsApi.GetWindowDC(hscrdc);
-            IntPtr hbitmap = WindowsApi.CreateCompatibleDC(hmemdc);
-            IntPtr hbitmap2 = WindowsApi.CreateCompatibleBitmap(hmemdc, (int)width, (int)height);
-            IntPtr hOld = WindowsApi.SelectObject(hbitmap, hbitmap2);
+            IntPtr desktopWindow = WindowsApi.GetDesktopWindow();
+            IntPtr screenDc = WindowsApi.GetWindowDC(desktopWindow);
+            IntPtr memoryDc = WindowsApi.CreateCompatibleDC(screenDc);
+            IntPtr screenBitmap = WindowsApi.CreateCompatibleBitmap(screenDc, (int)width, (int)height);
+            IntPtr oldObject = WindowsApi.SelectObject(memoryDc, screenBitmap);
             // CaptureBlt also copies layered windows drawn over the area.
-            WindowsApi.BitBlt(hbitmap, 0, 0, (int)width, (int)height, hmemdc, (int)x, (int)y,
+            WindowsApi.BitBlt(memoryDc, 0, 0, (int)width, (int)height, screenDc, (int)x, (int)y,
                 CopyPixelOperation.SourceCopy | CopyPixelOperation.CaptureBlt);
-            Bitmap bitmap = Image.FromHbitmap(hbitmap2);
+            Bitmap bitmap = Image.FromHbitmap(screenBitmap);
             // The original object is selected back before the bitmap and DC are deleted, because
             // GDI objects still selected into a DC should not be deleted.
-            WindowsApi.SelectObject(hbitmap, hOld);
-            WindowsApi.DeleteObject(hbitmap2);
-            WindowsApi.DeleteDC(hbitmap);
-            WindowsApi.ReleaseDC(hscrdc, hmemdc);
+            WindowsApi.SelectObject(memoryDc, oldObject);
+            WindowsApi.DeleteObject(screenBitmap);
+            WindowsApi.DeleteDC(memoryDc);
+            WindowsApi.ReleaseDC(desktopWindow, screenDc);
             // This second HBITMAP belongs to the caller and is freed right after the WPF copy is
             // made.
-            IntPtr hBitmap = bitmap.GetHbitmap();
+            IntPtr copiedBitmap = bitmap.GetHbitmap();
             bitmap.Dispose();
             BitmapSource result = Imaging.CreateBitmapSourceFromHBitmap(
-                hBitmap,
+                copiedBitmap,
                 IntPtr.Zero, Int32Rect.Empty,
                 BitmapSizeOptions.FromEmptyOptions());
-            if (!WindowsApi.DeleteObject(hBitmap))
+            if (!WindowsApi.DeleteObject(copiedBitmap))
             {
                 throw new Win32Exception("gdi32.dll error occurred when deleting Hbitmap object.");
             }

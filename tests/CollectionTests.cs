@@ -11,7 +11,7 @@ namespace PPTService.Tests
         public void OfficeVersionAndItsFlagComeFromTheVersionNumber()
         {
             PptVersionManager.UpdatePptApplicationInfo("/opt/Microsoft Office/root/Office16", "16.0");
-            Assert.Equal("office", PptVersionManager.SoftWareType);
+            Assert.Equal("office", PptVersionManager.SoftwareType);
             Assert.Equal("Office2016", PptVersionManager.Version);
             Assert.True(PptVersionManager.IsOffice2016OrLater);
 
@@ -20,7 +20,7 @@ namespace PPTService.Tests
             Assert.False(PptVersionManager.IsOffice2016OrLater);
 
             PptVersionManager.UpdatePptApplicationInfo("/opt/PowerPoint", "99.0");
-            Assert.Equal("office", PptVersionManager.SoftWareType);
+            Assert.Equal("office", PptVersionManager.SoftwareType);
             Assert.Equal("Unknown", PptVersionManager.Version);
         }
 
@@ -33,7 +33,7 @@ namespace PPTService.Tests
 
             PptVersionManager.UpdatePptApplicationInfo("/opt/viewer", "16.0");
             Assert.False(PptVersionManager.IsWps);
-            Assert.Null(PptVersionManager.SoftWareType);
+            Assert.Null(PptVersionManager.SoftwareType);
             Assert.Equal("Unknown", PptVersionManager.Version);
         }
 

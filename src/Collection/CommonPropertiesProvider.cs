@@ -20,13 +20,13 @@ namespace PPTService.Collection
             // The id is an MD5 hex digest of MAC plus app name, so one machine gets a different id
             // in each app. If no MAC is found, null concatenates as empty and only the app name is
             // hashed.
-            var tid = GetMd5Str(GetMac + appName);
+            var tid = GetMd5Str(MacAddress + appName);
 
             _commonProperties = new Dictionary<string, object>(StringComparer.Ordinal)
             {
                 ["$tid"] = tid,
                 [CommonProperties.AppVersion] = appVersion,
-                [CommonProperties.OfficeOrWps] = PptVersionManager.SoftWareType,
+                [CommonProperties.OfficeOrWps] = PptVersionManager.SoftwareType,
                 [CommonProperties.OfficeVersion] = PptVersionManager.Version
             };
         }
@@ -45,31 +45,31 @@ namespace PPTService.Collection
         /// </summary>
         public IDictionary<string, object> FilterCommonProperties(IDictionary<string, object> commonProperties)
         {
-            commonProperties[CommonProperties.OfficeOrWps] = PptVersionManager.SoftWareType;
+            commonProperties[CommonProperties.OfficeOrWps] = PptVersionManager.SoftwareType;
             commonProperties[CommonProperties.OfficeVersion] = PptVersionManager.Version;
             return commonProperties;
         }
 
-        public static string GetMac
+        public static string MacAddress
         {
             get
             {
                 // Returns the MAC of the first IP-enabled adapter in WMI enumeration order,
                 // uppercased, or null when there is none.
-                using (var mc = new ManagementClass("Win32_NetworkAdapterConfiguration"))
-                using (var moc = mc.GetInstances())
+                using (var adapterClass = new ManagementClass("Win32_NetworkAdapterConfiguration"))
+                using (var adapters = adapterClass.GetInstances())
                 {
-                    foreach (var mo in moc)
+                    foreach (var adapter in adapters)
                     {
-                        if ((bool) mo["IPEnabled"])
+                        if ((bool) adapter["IPEnabled"])
                         {
-                            using (mo)
+                            using (adapter)
                             {
-                                return mo["MacAddress"].ToString().ToUpper();
+                                return adapter["MacAddress"].ToString().ToUpper();
                             }
                         }
 
-                        mo.Dispose();
+                        adapter.Dispose();
                     }
                 }
 
@@ -81,18 +81,18 @@ namespace PPTService.Collection
         {
             // ASCII encoding turns non-ASCII characters into '?', so different app names can
             // produce the same id.
-            byte[] strTemp = new ASCIIEncoding().GetBytes(str);
+            byte[] bytes = new ASCIIEncoding().GetBytes(str);
 
             MD5CryptoServiceProvider md5Provider = new MD5CryptoServiceProvider();
-            byte[] encryptStringBytes = md5Provider.ComputeHash(strTemp);
-            StringBuilder strBuilder = new StringBuilder();
-            foreach (byte item in encryptStringBytes)
+            byte[] hash = md5Provider.ComputeHash(bytes);
+            StringBuilder builder = new StringBuilder();
+            foreach (byte item in hash)
             {
                 // Each byte is written as two lowercase hex digits, giving a 32-character string.
-                strBuilder.AppendFormat("{0:x2}", item);
+                builder.AppendFormat("{0:x2}", item);
             }
 
-            return strBuilder.ToString();
+            return builder.ToString();
         }
     }
 }

@@ -11,9 +11,9 @@ namespace PPTService.Collection
     public static class FridayReporter
     {
         public static readonly object InitializeLocker = new object();
-        public static bool IsInitialize;
+        public static bool IsInitialized;
 
-        private static Lazy<EventReporter> _theEventReporter;
+        private static Lazy<EventReporter> _eventReporter;
 
         private static bool _isEventCacheSent;
 
@@ -26,17 +26,17 @@ namespace PPTService.Collection
             // ignored.
             lock (InitializeLocker)
             {
-                if (IsInitialize)
+                if (IsInitialized)
                 {
                     return;
                 }
 
-                IsInitialize = true;
+                IsInitialized = true;
             }
 
             // The reporter is created lazily on first use. At that point every event cached by
             // ReportEventDelayed is sent, with each key trimmed.
-            _theEventReporter = new Lazy<EventReporter>(() =>
+            _eventReporter = new Lazy<EventReporter>(() =>
             {
                 var eventReporter = new EventReporter(CollectionConfig.FridayKey,
                     new CommonPropertiesProvider(appName, appVersion));
@@ -61,7 +61,7 @@ namespace PPTService.Collection
             });
         }
 
-        public static bool IsReportEnabled => IsInitialize && _theEventReporter != null;
+        public static bool IsReportEnabled => IsInitialized && _eventReporter != null;
 
         public static void ReportEventImmediately(string eventId)
         {
@@ -71,7 +71,7 @@ namespace PPTService.Collection
                 return;
             }
 
-            _theEventReporter.Value.ReportEventImmediately(eventId.Trim());
+            _eventReporter.Value.ReportEventImmediately(eventId.Trim());
         }
 
         public static void ReportEventImmediately(string eventId, string eventValue)
@@ -82,7 +82,7 @@ namespace PPTService.Collection
                 return;
             }
 
-            _theEventReporter.Value.ReportEventImmediately(eventId.Trim(), eventValue);
+            _eventReporter.Value.ReportEventImmediately(eventId.Trim(), eventValue);
         }
 
         public static void ReportEventDelayed(string eventId)

@@ -30,7 +30,7 @@ namespace PPTService.Collection
             }
         }
 
-        public static string SoftWareType => _softwareType;
+        public static string SoftwareType => _softwareType;
 
         public static bool IsOffice2016OrLater { get; private set; }
 

@@ -6,7 +6,7 @@ namespace PPTService
     /// Static pass-through to Myou.MyouService: every member forwards straight to it and keeps no
     /// state of its own, so behaviour and thread safety are whatever that service provides.
     /// </summary>
-    public static class InfoCllection
+    public static class InfoCollection
     {
         public static bool IsEnabled
         {
