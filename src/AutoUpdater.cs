@@ -10,7 +10,7 @@ namespace PPTService
     internal static class AutoUpdater
     {
         private const string UpdaterName = "Updater.exe";
-        private static int MaxCheckTimes = 2;
+        private const int MaxCheckTimes = 2;
         private static int _checkTimes = 0;
 
         public static void Check()
@@ -60,10 +60,9 @@ namespace PPTService
             };
             process.OutputDataReceived += (sender, e) =>
             {
-                Version temp;
-                if (Version.TryParse(e.Data, out temp))
+                if (Version.TryParse(e.Data, out var version))
                 {
-                    newVersion = temp;
+                    newVersion = version;
                 }
             };
             process.Start();

@@ -412,8 +412,7 @@ namespace PPTService
                 () =>
                 {
                     string path = PptOperator.Instance.PptFilePath;
-                    List<string> files;
-                    bool isFinished = PptAnalyzer.FindAlreadyAnalyzedFiles(path, out files);
+                    bool isFinished = PptAnalyzer.FindAlreadyAnalyzedFiles(path, out var files);
                     // Thumbnails are reused only when the same file was analyzed before and items
                     // still exist. After the release timer sets SlideItems to null, they are
                     // rebuilt. Named shows skip thumbnails entirely.

@@ -161,8 +161,7 @@ namespace PPTService
         /// </summary>
         public static void InitPptAnalyzer(string pptFilePath)
         {
-            List<string> files;
-            FindAlreadyAnalyzedFiles(pptFilePath, out files);
+            FindAlreadyAnalyzedFiles(pptFilePath, out _);
             CreateOrGetAnalyzedIndexList();
             CreateOrGetThumbnailFilePath();
             SetThumbnailSize(PptOperator.Instance.Slides.FirstOrDefault());
@@ -312,7 +311,7 @@ namespace PPTService
             if (slide == null) return;
             // The master's aspect ratio sets the width while the height stays 540. Example: a 4:3
             // master gives 540*1.333, or 720.
-            ThumbnailRate = (float) slide.Master.Width/(float) slide.Master.Height;
+            ThumbnailRate = slide.Master.Width/slide.Master.Height;
             _thumbnailWidth = Convert.ToInt32(_thumbnailHeight*ThumbnailRate);
         }
 
@@ -353,9 +352,7 @@ namespace PPTService
                 }
                 else
                 {
-                    string temp;
-                    ThumbnailFilePathDictionary.TryGetValue(_md5, out temp);
-                    ThumbnailFilePath = temp;
+                    ThumbnailFilePathDictionary.TryGetValue(_md5, out ThumbnailFilePath);
                 }
             }
         }
@@ -377,9 +374,7 @@ namespace PPTService
                 }
                 else
                 {
-                    Dictionary<int, string> temp;
-                    PptMd5AndAnalyzedIndexDictionary.TryGetValue(_md5, out temp);
-                    AnalyzedIndexAndThumbnailFilePathDictionary = temp;
+                    PptMd5AndAnalyzedIndexDictionary.TryGetValue(_md5, out AnalyzedIndexAndThumbnailFilePathDictionary);
                 }
             }
         }

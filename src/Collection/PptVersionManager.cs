@@ -45,8 +45,7 @@ namespace PPTService.Collection
                 IsOffice2016OrLater = false;
                 // The path is lowercased so the keyword checks are case-insensitive.
                 var fullPath = Path.GetFullPath(path).ToLower();
-                string version;
-                if (TryGetOfficeVersion(fullPath, versionInfo, out version))
+                if (TryGetOfficeVersion(fullPath, versionInfo, out var version))
                 {
                     _softwareType = "office";
                     _version = version;
